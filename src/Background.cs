@@ -10,7 +10,7 @@ public static class Background
 
     public static void Open(string backgroundPath)
     {
-        Canvas=CanvasManager.Open<BackgroundCanvas>(backgroundPath);
+        Canvas=(BackgroundCanvas)CanvasManager.Open<BackgroundCanvas>(backgroundPath);
     }
 
     public static void Close()

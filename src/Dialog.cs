@@ -35,7 +35,7 @@ public static class Dialog
     
     public static void Open(bool fullscreen=false)
     {
-        Canvas=CanvasManager.Open<DialogCanvas>();
+        Canvas=(DialogCanvas)CanvasManager.Open<DialogCanvas>();
     }
 
     public static void Close()

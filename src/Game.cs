@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Playables;
 using Cinemachine;
 using UnityEngine.UI;
 using UnityEngine.Events;
