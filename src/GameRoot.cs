@@ -13,6 +13,7 @@ public class GameRoot : MonoBehaviour
     {
         PanelManager.Init();
         CanvasManager.Init();
+        BarManager.Init();
         PanelManager.Open<PausePanel>();
         PanelManager.Open<SettingPanel>();
         PanelManager.Open<BagPanel>();

@@ -36,6 +36,7 @@ public class MainCanvas: BaseCanvas
         Script.Run("Scripts/main");
         SceneManager.LoadScene("Game");//切换场景
         ExtraCanvas.Open();//打开额外的canvas
+        StaminaBar.Open();
     }
     public void RestartButtonOnClick()
     {

@@ -71,6 +71,7 @@ public class PausePanel : BasePanel
         // Close All Pause Menu And Canvas
         PanelManager.PopAllPanel();
         CanvasManager.CloseAll();
+        StaminaBar.Close();
 
         // Close All Audio
         AudioManager.StopAllAudio();

@@ -11,11 +11,23 @@ public class StaminaBar:BaseBar
 	public static bool isActive;
 	public static void Open()
     {
-        
+        // Open, Show And Activate The Bar If It Is Not Active
+        if (isActive == false)
+        {
+            BarManager.Open<StaminaBar>();
+            BarManager.ShowBar("StaminaBar");
+            isActive = true;
+        }
     }
 
     public static void Close()
     {
+        // Hide And Deactivate The Bar If It Is Active
+        if (isActive == true)
+        {
+            BarManager.HideBar("StaminaBar");
+            isActive = false;
+        }
     }
 
 	public override void OnInit(){
