@@ -34,7 +34,7 @@ public static class Program
         {
             try
             {
-                Command(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                Command(line);
             }
             catch (Exception e)
             {
@@ -54,8 +54,9 @@ public static class Program
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
-    static void Command(string[] words)
+    public static void Command(string line)
     {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (words.FirstOrDefault())
         {
             case null:
