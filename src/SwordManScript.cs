@@ -65,7 +65,7 @@ public class SwordManScript : MonoBehaviour
     {
         _rigidbody2D = GetComponent<Rigidbody2D>();
         _animator = GetComponent<Animator>();
-        
+        health = maxhealth;
     }
 
 
