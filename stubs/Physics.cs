@@ -161,18 +161,13 @@ namespace UnityEngine
 
         public bool GetBool(string name)
         {
-            return GetFloat(name) != 0;
+            parameters.TryGetValue(name, out float value);
+            return value != 0;
         }
 
         public void SetFloat(string name, float value)
         {
             parameters[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            parameters.TryGetValue(name, out float value);
-            return value;
         }
 
         public void Play(string stateName)

@@ -96,11 +96,6 @@ namespace UnityEngine
         {
             return !(a == b);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public struct Quaternion
