@@ -104,12 +104,12 @@ namespace UnityEngine
             }
             List<BoxCollider2D> boxes = live.OfType<BoxCollider2D>().ToList();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-            foreach (BoxCollider2D a in boxes)
+            for (int i = 0; i < boxes.Count; i++)
             {
-                foreach (BoxCollider2D b in boxes.SkipWhile(box => box != a).Skip(1).Where(box => box.gameObject != a.gameObject && Overlap(a, box)))
+                for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    now.Add((a, b));
-                    if (!touching.Contains((a, b)))
+                    (BoxCollider2D a, BoxCollider2D b) = (boxes[i], boxes[j]);
+                    if (a.gameObject != b.gameObject && Overlap(a, b) && now.Add((a, b)) && !touching.Contains((a, b)))
                     {
                         Enter(a, b);
                         Enter(b, a);
