@@ -44,7 +44,7 @@ public static class Program
     }
 
     // The Nth (first if no N) visible object named name.
-    static GameObject Visible(string name, int n = 1)
+    public static GameObject Visible(string name, int n = 1)
     {
         return Engine.Visible().Where(go => go.name == name).Skip(n - 1).FirstOrDefault();
     }

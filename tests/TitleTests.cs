@@ -12,7 +12,7 @@ public class TitleTests : World
 {
     static string DialogText()
     {
-        return Shown("DialogTextWithoutAvatar").GetComponent<Text>().text;
+        return Program.Visible("DialogTextWithoutAvatar").GetComponent<Text>().text;
     }
 
     [Fact]
@@ -48,8 +48,8 @@ public class TitleTests : World
     {
         BaseAudio music = AudioManager.Audio["Audio/hello"];
         Do("click StartButton");
-        Assert.Null(Shown("StartButton"));
-        Assert.NotNull(Shown("PauseButton"));
+        Assert.Null(Program.Visible("StartButton"));
+        Assert.NotNull(Program.Visible("PauseButton"));
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Contains("main", Parser.script[2]);
         Assert.False(AudioManager.Audio.ContainsKey("Audio/hello"));
@@ -64,9 +64,9 @@ public class TitleTests : World
     {
         Script.Run("Scripts/test");
         Do("wait 0.06");
-        Text text = Shown("DialogTextWithAvatar").GetComponent<Text>();
-        Assert.Equal("Guide", Shown("SpeakerText").GetComponent<Text>().text);
-        Assert.Equal(Color.white, Shown("Avatar").GetComponent<Image>().color);
+        Text text = Program.Visible("DialogTextWithAvatar").GetComponent<Text>();
+        Assert.Equal("Guide", Program.Visible("SpeakerText").GetComponent<Text>().text);
+        Assert.Equal(Color.white, Program.Visible("Avatar").GetComponent<Image>().color);
         Assert.Equal("H", text.text);
         Assert.True(Signal.ACTIONPAUSE);
         Script.Run("Scripts/main");
@@ -116,7 +116,7 @@ public class TitleTests : World
         Assert.Equal(0.8f, AudioManager.Audio["Audio/hello"].Channel.volume);
         Assert.Contains("MusicSlider value 0.8\n          Percentage \"80%\"\n        SoundSlider value 0.3\n          Percentage \"30%\"", Engine.Screen());
         Do("click CloseButton");
-        Assert.Null(Shown("MusicSlider"));
+        Assert.Null(Program.Visible("MusicSlider"));
         Assert.False(SettingPanel.IsActive);
     }
 
@@ -130,16 +130,16 @@ public class TitleTests : World
         Assert.Equal(typed, DialogText());
         Assert.Equal(0.7f, AudioManager.MusicVolume);
         Do("click CloseButton");
-        Assert.Null(Shown("MainButton"));
+        Assert.Null(Program.Visible("MainButton"));
         Do("wait 0.96");
         Assert.True(Signal.GLOBALPAUSE);
         Do("wait 0.1");
         Assert.False(Signal.GLOBALPAUSE);
         Assert.NotEqual(typed, DialogText());
         Do("click PauseButton", "click MainButton");
-        Assert.NotNull(Shown("StartButton"));
-        Assert.Null(Shown("PauseButton"));
-        Assert.Null(Shown("DialogTextWithoutAvatar"));
+        Assert.NotNull(Program.Visible("StartButton"));
+        Assert.Null(Program.Visible("PauseButton"));
+        Assert.Null(Program.Visible("DialogTextWithoutAvatar"));
         Assert.True(Parser.IsFinish);
         Assert.False(Signal.ACTIONPAUSE || Signal.GLOBALPAUSE || Signal.NEEDCLICK);
         Assert.Equal(new[] { "Audio/hello" }, AudioManager.Audio.Keys);
@@ -167,32 +167,32 @@ public class TitleTests : World
         Assert.Equal("药水2", BagPanel.equipment.Arms.itemName);
         Assert.Equal(("药水", 2), (BagPanel.bag.itemList[0].itemName, BagPanel.bag.itemList[0].itemNum));
         Do("click GridImage", "wait 0.02");
-        Assert.False(Shown("CraftButton").GetComponent<Button>().interactable);
+        Assert.False(Program.Visible("CraftButton").GetComponent<Button>().interactable);
         Do("click DeleteButton");
         Assert.Equal(1, BagPanel.bag.itemList[0].itemNum);
         Do("click GridImage", "click DeleteAllButton");
         Assert.Empty(BagPanel.bag.itemList);
         Do("click CloseButton");
         Assert.False(BagPanel.IsActive || Signal.ACTIONPAUSE);
-        Assert.Null(Shown("UseButton"));
+        Assert.Null(Program.Visible("UseButton"));
     }
 
     [Fact]
     public void StaminaBarShowsWithTheGameAndKeysChangeItsFill()
     {
         Do("click StartButton");
-        Image fill = Shown("StaminaBarFg").GetComponent<Image>();
+        Image fill = Program.Visible("StaminaBarFg").GetComponent<Image>();
         float before = fill.fillAmount;
         Do("key I");
         Assert.Equal(before - 0.1f, fill.fillAmount, 4);
         Do("key O");
         Assert.Equal(before, fill.fillAmount, 4);
         Do("click PauseButton", "click MainButton");
-        Assert.Null(Shown("StaminaBarFg"));
+        Assert.Null(Program.Visible("StaminaBarFg"));
         BarManager.Close("StaminaBar");
         Assert.Null(BarManager.GetBar("StaminaBar"));
         Do("click StartButton");
-        Assert.NotNull(Shown("StaminaBarFg"));
+        Assert.NotNull(Program.Visible("StaminaBarFg"));
     }
 
     [Fact]
@@ -270,7 +270,7 @@ public class TitleTests : World
     {
         BaseCanvas background = CanvasManager.Open<BackgroundCanvas>("Bag/water");
         Assert.Null(CanvasManager.Open<BackgroundCanvas>("Bag/water"));
-        Assert.Equal("water", Shown("BackgroundImage").GetComponent<Image>().sprite.name);
+        Assert.Equal("water", Program.Visible("BackgroundImage").GetComponent<Image>().sprite.name);
         CanvasManager.Close("BackgroundCanvas");
         Do("wait 0.02");
         Assert.False(background || background.skin);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using Cinemachine;
 using UnityEngine;
@@ -44,11 +43,6 @@ public abstract class World : IDisposable
         {
             Program.Command(command);
         }
-    }
-
-    protected static GameObject Shown(string name)
-    {
-        return Engine.Visible().FirstOrDefault(go => go.name == name);
     }
 
     // Answers the running dialog script to its end and waits for the world to resume.
