@@ -177,7 +177,7 @@ public class SwordManScript : MonoBehaviour
             Getwp();
 
         }
-        _rigidbody2D.velocity = new Vector2(_rigidbody2D.velocity.x + _currentInput.x * speed,_rigidbody2D.velocity.y);
+        _rigidbody2D.velocity = new Vector2(_currentInput.x * speed,_rigidbody2D.velocity.y);
         if(_rigidbody2D.velocity.y < -maxyspeed)
         {
             _rigidbody2D.velocity = new Vector2(_rigidbody2D.velocity.x,-maxyspeed);
@@ -202,13 +202,13 @@ public class SwordManScript : MonoBehaviour
         }
         if(jumpPress == true && isOnGround == true)
         {
-            _rigidbody2D.velocity = new Vector2(_rigidbody2D.velocity.x,_rigidbody2D.velocity.y+jumpForce);
+            _rigidbody2D.AddForce(new Vector2(0,jumpForce));
             jumpCount--;
             jumpPress = false;
         }
         else if(jumpPress == true && jumpCount>0 && isOnGround == false)
         {
-            _rigidbody2D.velocity = new Vector2(_rigidbody2D.velocity.x,_rigidbody2D.velocity.y+jumpForce);
+            _rigidbody2D.AddForce(new Vector2(0,jumpForce));
             jumpCount--;
             jumpPress = false;
         }

@@ -12,6 +12,12 @@ namespace UnityEngine
     {
         // Moves its object each frame; there is no gravity.
         public Vector2 velocity;
+
+        // A body of mass 1 gets the force for one physics step.
+        public void AddForce(Vector2 force)
+        {
+            velocity += force * Time.deltaTime;
+        }
     }
 
     public class Collider2D : Behaviour

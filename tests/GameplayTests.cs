@@ -95,6 +95,7 @@ public class GameplayTests : World
         Rigidbody2D body = player.GetComponent<Rigidbody2D>();
         Solid("ground", 0, -0.92f, Ground, width: 10);
         Do("key D 0.1");
+        Assert.Equal(5, body.velocity.x);
         Assert.True(player.transform.position.x > 0);
         Assert.Equal(-1, player.transform.localScale.x);
         Do("key A");
@@ -102,9 +103,9 @@ public class GameplayTests : World
         player.transform.position = Vector3.zero;
         body.velocity = Vector2.zero;
         Do("key Space", "wait 0.02");
-        Assert.Equal(600, body.velocity.y);
+        Assert.Equal(12, body.velocity.y);
         Do("key Space", "wait 0.02");
-        Assert.Equal(600, body.velocity.y);
+        Assert.Equal(12, body.velocity.y);
         Signal.SetSingal("ACTIONPAUSE", true);
         Vector3 at = player.transform.position;
         Do("key D 0.1");
@@ -117,9 +118,9 @@ public class GameplayTests : World
     {
         Rigidbody2D body = Player(0, 50).GetComponent<Rigidbody2D>();
         Do("key Space", "wait 0.02");
-        Assert.Equal(600, body.velocity.y);
+        Assert.Equal(12, body.velocity.y);
         Do("key Space", "wait 0.02");
-        Assert.Equal(600, body.velocity.y);
+        Assert.Equal(12, body.velocity.y);
     }
 
     [Fact]
