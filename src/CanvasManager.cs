@@ -84,7 +84,7 @@ public static class CanvasManager
     public static void Close(string name)
     {
         //获取需要关闭的界面
-        BaseCanvas canvas = Canvases[name];
+        Canvases.TryGetValue(name, out BaseCanvas canvas);
 
         if (canvas == null)
         {
@@ -113,7 +113,7 @@ public static class CanvasManager
             BaseCanvas canvas = item.Value;
             if (canvas == null)
             {
-                return;
+                continue;
             }
 
             canvas.OnClose();

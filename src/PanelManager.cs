@@ -116,7 +116,7 @@ public static class PanelManager
     public static void Close( string name)
     {
         //获取需要关闭的界面
-        BasePanel panel = Panels[name];
+        Panels.TryGetValue(name, out BasePanel panel);
 
         if (panel == null)
         {

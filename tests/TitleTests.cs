@@ -272,8 +272,12 @@ public class TitleTests : World
         Assert.Null(CanvasManager.Open<BackgroundCanvas>("Bag/water"));
         Assert.Equal("water", Program.Visible("BackgroundImage").GetComponent<Image>().sprite.name);
         CanvasManager.Close("BackgroundCanvas");
+        CanvasManager.Close("BackgroundCanvas");
         Do("wait 0.02");
         Assert.False(background || background.skin);
+        BaseCanvas destroyed = CanvasManager.Open<BackgroundCanvas>("Bag/water");
+        UnityEngine.Object.Destroy(destroyed.skin);
+        UnityEngine.Object.DestroyImmediate(destroyed);
         CanvasManager.CloseAll();
         Assert.Empty(CanvasManager.Canvases);
         Assert.False(AudioManager.Audio.ContainsKey("Audio/hello"));
@@ -287,6 +291,7 @@ public class TitleTests : World
         PanelManager.PushPanel("PausePanel");
         PanelManager.PopAllPanel();
         Assert.Equal((0f, 0f), (setting.canvasGroup.alpha, pause.canvasGroup.alpha));
+        PanelManager.Close("SettingPanel");
         PanelManager.Close("SettingPanel");
         Assert.Null(PanelManager.GetPanel("SettingPanel"));
         Assert.NotSame(setting, PanelManager.Open<SettingPanel>());
