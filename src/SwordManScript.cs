@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -100,7 +101,6 @@ public class SwordManScript : MonoBehaviour
     {
         _animator.SetBool("Isdead",true);
         Audio.StartAudio("Audio/die",false,false);
-        new WaitForSeconds(0.1f);
         
     }
 
@@ -265,13 +265,14 @@ public class SwordManScript : MonoBehaviour
         {
             health = maxhealth;
             Die();
-            Respawn(type);
+            StartCoroutine(Respawn(type));
         }
         
     }
 
-    private void Respawn(TrapType type)
+    private IEnumerator Respawn(TrapType type)
     {
+        yield return new WaitForSeconds(0.1f);
         _animator.SetBool("Isdead",false);
         if(type == TrapType.normal)
         LoadingEffect.Die1();

@@ -173,8 +173,10 @@ public class GameplayTests : World
         Do("wait 0.02");
         Assert.True(AudioManager.Audio.ContainsKey("Audio/die"));
         Assert.Equal(2, Get<int>(player, "health"));
+        Assert.True(player.GetComponent<Animator>().GetBool("Isdead"));
         Do("wait 6");
         Assert.Equal(new Vector3(5, 0, 0), player.transform.position);
+        Assert.False(player.GetComponent<Animator>().GetBool("Isdead"));
     }
 
     [Fact]
