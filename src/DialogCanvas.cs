@@ -187,6 +187,12 @@ public class DialogCanvas: BaseCanvas
             totalText += text[i];
         }
         
+        // A typing coroutine from an earlier call is stopped, so only one writes into the field.
+        if (DialogCoroutine != null)
+        {
+            StopCoroutine(DialogCoroutine);
+        }
+
         if (!Immediately)
         {
             // The handle is kept so ShowPreTextImmediately can stop this coroutine.

@@ -78,6 +78,13 @@ public class TitleTests : World
         Do("click", "wait 0.02");
         Assert.Equal(4, Parser.ptr);
         Assert.Equal("N", text.text);
+        Dialog.ShowText(new[] { "xy" });
+        Do("wait 1");
+        Assert.Equal(("xy", false), (text.text, Dialog.IsDialogBusy()));
+        Dialog.ShowText(new[] { "abcdef" });
+        Dialog.ShowText(new[] { "xy" }, true);
+        Do("wait 1");
+        Assert.Equal("xy", text.text);
     }
 
     [Fact]
