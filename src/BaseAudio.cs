@@ -28,12 +28,12 @@ public class BaseAudio : MonoBehaviour
   public AudioSource Channel;
   // Wait for a non-looped clip to finish, then destroy it.
   private IEnumerator AudioFinish() {
-    // After the clip length has passed, this polls once a second while the clip is still playing,
-    // because a global or manual pause leaves it unfinished. Only then does it remove the registry
-    // entry and destroy the component.
+    // After the clip length has passed, this polls once a second while the clip is still playing or
+    // paused, because a global or manual pause leaves it unfinished. Only then does it remove the
+    // registry entry and destroy the component.
     yield return new WaitForSeconds(Channel.clip.length);
 
-    while (IsPlaying()) {
+    while (IsPlaying() || IsPause || Signal.GLOBALPAUSE) {
       yield return new WaitForSeconds(1f);
     }
 
