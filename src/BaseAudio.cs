@@ -91,10 +91,10 @@ public class BaseAudio : MonoBehaviour
     if (diffVolume > 0) {
       // Increase volume smoothly.
 
-      int times = (int)Mathf.Floor(diffVolume / 0.01f);
+      int times = (int)Mathf.Floor(diffVolume / AudioManager.VolumeChangeSpeed);
       for (int i = 0; i < times; ++i) {
-        Channel.volume += 0.01f;
-        yield return new WaitForSeconds(1f / times);
+        Channel.volume += AudioManager.VolumeChangeSpeed;
+        yield return new WaitForSeconds(AudioManager.VolumeChangeTime / times);
       }
 
       // Repeated float additions drift, so the end value is set exactly.
@@ -106,10 +106,10 @@ public class BaseAudio : MonoBehaviour
       // Decrease volume smoothly.
 
       diffVolume = -diffVolume;
-      int times = (int)Mathf.Floor(diffVolume / 0.01f);
+      int times = (int)Mathf.Floor(diffVolume / AudioManager.VolumeChangeSpeed);
       for (int i = 0; i < times; ++i) {
-        Channel.volume -= 0.01f;
-        yield return new WaitForSeconds(1f / times);
+        Channel.volume -= AudioManager.VolumeChangeSpeed;
+        yield return new WaitForSeconds(AudioManager.VolumeChangeTime / times);
       }
 
       if (!Mathf.Approximately(Channel.volume, targetVolume)) {
