@@ -17,7 +17,7 @@ public class BaseBar : MonoBehaviour
     {
         
         GameObject skinPrefab = ResManager.LoadPrefab(skinPath);
-        skin = (GameObject)Instantiate(skinPrefab);
+        skin = Instantiate(skinPrefab);
         canvasGroup = skin.transform.GetComponent<CanvasGroup>();
         // The hooks below all write to canvasGroup, so one is added when the prefab has none.
         if (canvasGroup == null)

@@ -13,7 +13,7 @@ public class BaseCanvas : MonoBehaviour
     public void Init()
     {
         GameObject skinPrefab = ResManager.LoadPrefab(skinPath);
-        skin = (GameObject)Instantiate(skinPrefab);
+        skin = Instantiate(skinPrefab);
     }
 
     public void Close()

@@ -46,7 +46,7 @@ public static class CanvasManager
             return null;
         }
         //在Root下创建Canvas组件
-        var canvas = (BaseCanvas) Root.gameObject.AddComponent<T>();
+        var canvas = Root.gameObject.AddComponent<T>();
         // OnInit runs before Init, so a subclass can set skinPath there before Init loads the
         // prefab.
         canvas.OnInit();

@@ -29,7 +29,7 @@ public class Equipment
 				{
 					before = null;
 				}
-				Arms = item == null ? null : (BaseItem)item.Clone();
+				Arms = item == null ? null : item.Clone();
 				if(Arms!=null)
 				{
 					Debug.Log(Arms.itemNum);
@@ -44,7 +44,7 @@ public class Equipment
 				{
 					before = null;
 				}
-				Armor = item == null ? null : (BaseItem)item.Clone();
+				Armor = item == null ? null : item.Clone();
 				break;
 			case "Flashlight":
 				if(Flashlight!=null)
@@ -55,7 +55,7 @@ public class Equipment
 				{
 					before = null;
 				}
-				Flashlight = item == null ? null : (BaseItem)item.Clone();
+				Flashlight = item == null ? null : item.Clone();
 				break;
 			default:
 				Debug.Log("ERROR IN GetVar");

@@ -27,7 +27,7 @@ public class Grid : MonoBehaviour
         {
             // Create Prefab
             GameObject prefab = ResManager.LoadPrefab(skinPath);
-            skin = GameObject.Instantiate(prefab) as GameObject;
+            skin = GameObject.Instantiate(prefab);
         }
         else
         {

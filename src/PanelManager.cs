@@ -72,7 +72,7 @@ public static class PanelManager
             return Panels[name];
         }
         //创建Panel组件
-        var panel = (BasePanel)Root.gameObject.AddComponent<T>();
+        var panel = Root.gameObject.AddComponent<T>();
         // OnInit runs before Init and before panel.layer is read, so values a subclass sets there
         // apply to both.
         panel.OnInit();
