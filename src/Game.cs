@@ -65,19 +65,19 @@ public class Game : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        string h;
+        string hour;
         if(System.DateTime.Now.Hour<10){
-            h = "0" + System.DateTime.Now.Hour;
+            hour = "0" + System.DateTime.Now.Hour;
         }
         else{
-            h = System.DateTime.Now.Hour.ToString();
+            hour = System.DateTime.Now.Hour.ToString();
         }
-        string s;
+        string minute;
         if(System.DateTime.Now.Minute<10){
-            s = "0" + System.DateTime.Now.Minute;
+            minute = "0" + System.DateTime.Now.Minute;
         }
         else{
-            s = System.DateTime.Now.Minute.ToString();
+            minute = System.DateTime.Now.Minute.ToString();
         }
 
         int year = System.DateTime.Now.Year + 30;
@@ -115,43 +115,43 @@ public class Game : MonoBehaviour
                 Year.text = year.ToString();
                 Month.text = "/"+month+"/";
                 Day.text = day+"";
-                Hour.text = h+":";
-                Minute.text = s+"";
+                Hour.text = hour+":";
+                Minute.text = minute+"";
                 break;
             case "Game0":
                 Year.text = (year-10).ToString();
                 Month.text = "/"+month+"/";
                 Day.text = day+"";
-                Hour.text = h+":";
-                Minute.text = s+"";
+                Hour.text = hour+":";
+                Minute.text = minute+"";
                 break;
             case "Game2":
                 Year.text = year.ToString();
                 Month.text = "/"+month+"/";
                 Day.text = day+"";
-                Hour.text = h+":";
-                Minute.text = s+"";
+                Hour.text = hour+":";
+                Minute.text = minute+"";
                 break;
             case "Game3":
                 Year.text = (year-1).ToString();
                 Month.text = "/"+month+"/";
                 Day.text = day+"";
-                Hour.text = h+":";
-                Minute.text = s+"";
+                Hour.text = hour+":";
+                Minute.text = minute+"";
                 break;
             case "iceworld":
                 Year.text = (year).ToString();
                 Month.text = "/"+month+"/";
                 Day.text = day+"";
-                Hour.text = h+":";
-                Minute.text = s+"";
+                Hour.text = hour+":";
+                Minute.text = minute+"";
                 break;
             case "seaworld":
                  Year.text = (year-10).ToString();
                 Month.text = "/"+month+"/";
                 Day.text = day+"";
-                Hour.text = h+":";
-                Minute.text = s+"";
+                Hour.text = hour+":";
+                Minute.text = minute+"";
                 break;
             case "city":
                  Year.text = ("????");

@@ -57,7 +57,7 @@ public static class Signal {
   /// The helper is added when the Signal type is initialized, so an active "Root" object must exist
   /// by then.
   /// </summary>
-  public static SignalForCoroutine tmp = GameObject.Find("Root").AddComponent<SignalForCoroutine>();
+  public static SignalForCoroutine coroutineHelper = GameObject.Find("Root").AddComponent<SignalForCoroutine>();
 
   /*
   设置信号量，传递一个字符串，一个bool值；设置对应状态下是否要求数值为true
@@ -99,7 +99,7 @@ public static class Signal {
         // Returns true as soon as the coroutine is scheduled. For example,
         // SetSingal("GLOBALPAUSE", false, 2f) returns now and the flag turns false about two
         // seconds later.
-        return tmp.SetSingal(varName, flag, delay);
+        return coroutineHelper.SetSingal(varName, flag, delay);
     }
   }
     //判断鼠标是否在某个物体(带某些脚本)上面

@@ -141,14 +141,14 @@ public class SwordManScript : MonoBehaviour
             _changelight =! _changelight;
             ChangeLight(_changelight);
         }
-        Vector2 aa = new Vector2(_x, _y);
-        if (!Mathf.Approximately(aa.x, 0.0f) || !Mathf.Approximately(aa.y, 0.0f))
+        Vector2 move = new Vector2(_x, _y);
+        if (!Mathf.Approximately(move.x, 0.0f) || !Mathf.Approximately(move.y, 0.0f))
         {
-            _lookDirection.Set(aa.x, aa.y);
+            _lookDirection.Set(move.x, move.y);
             _lookDirection.Normalize();
         }
-        _animator.SetFloat("speed", aa.magnitude); 
-        _currentInput =aa;
+        _animator.SetFloat("speed", move.magnitude); 
+        _currentInput =move;
     }
 
     void FixedUpdate()

@@ -23,10 +23,10 @@ public class swordtrigger : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D col)
     {
-        DragonScript robot = col.GetComponent<DragonScript>();
-        if(robot != null && _animator.GetBool("CanAttack") == false)
+        DragonScript dragon = col.GetComponent<DragonScript>();
+        if(dragon != null && _animator.GetBool("CanAttack") == false)
         {
-            robot.hurt(damage);
+            dragon.hurt(damage);
         }
     }
 }

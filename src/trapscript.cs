@@ -19,10 +19,10 @@ public class trapscript : MonoBehaviour
     {
         if(collision.gameObject.name == "sword_man")
         {
-            SwordManScript robot = collision.GetComponent<SwordManScript>();
-            if(robot!=null)
+            SwordManScript player = collision.GetComponent<SwordManScript>();
+            if(player!=null)
             {
-                robot.ChangeHealth(-1,traptype);
+                player.ChangeHealth(-1,traptype);
             }
         }
     }
