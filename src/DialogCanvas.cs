@@ -106,15 +106,15 @@ public class DialogCanvas: BaseCanvas
                     {
                         if(text[i][j+a-1]=='>')
                         {
-                            string pfx=text[i].Substring(j,a);
-                            string fx="</color>";
-                            if(text[i].Substring(j+a+1,8)!=fx)
+                            string openTag=text[i].Substring(j,a);
+                            string closeTag="</color>";
+                            if(text[i].Substring(j+a+1,closeTag.Length)!=closeTag)
                             {
-                                text[i]=text[i].Insert(j+a+1,pfx);
-                                text[i]=text[i].Insert(j+a+1,fx);
+                                text[i]=text[i].Insert(j+a+1,openTag);
+                                text[i]=text[i].Insert(j+a+1,closeTag);
                             }
-                            nowText+=text[i].Substring(j,pfx.Length+fx.Length+1);
-                            j+=pfx.Length+fx.Length;
+                            nowText+=text[i].Substring(j,openTag.Length+closeTag.Length+1);
+                            j+=openTag.Length+closeTag.Length;
                             break;
                         }
                     }
