@@ -190,8 +190,7 @@ public class SwordManScript : MonoBehaviour
     {
         Vector2 pos = transform.position;
 
-        RaycastHit2D hit = Physics2D.Raycast(pos + offset, rayDiraction, length, layer);
-        return hit;
+        return Physics2D.Raycast(pos + offset, rayDiraction, length, layer);
     }
 
     void Jump()
